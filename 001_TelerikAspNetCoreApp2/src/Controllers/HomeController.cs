@@ -1,0 +1,129 @@
+using Kendo.Mvc.Extensions;
+using Kendo.Mvc.UI;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.Filters;
+using System;
+using System.Collections.Generic;
+using TelerikAspNetCoreApp2.Models;
+
+namespace TelerikAspNetCoreApp2.Controllers
+{
+    public class HomeController : Controller
+    {
+
+        public override void OnActionExecuting(ActionExecutingContext context)
+        {
+            base.OnActionExecuting(context);
+        }
+        public IActionResult Index()
+        {
+            return View();
+        }
+
+        public ActionResult Products([DataSourceRequest] DataSourceRequest request)
+        {
+
+            var lstEmployee = new List<UserViewModel>();
+            var oVM = new UserViewModel();
+
+            oVM.UserID = 1000;
+            oVM.RoleID = "RID";
+            oVM.RoleName = "RoleNAme";
+            // Convert.ToDateTime parses with the current culture, so these month-name strings
+            // depend on the server's culture settings.
+            oVM.ActiveFrom = Convert.ToDateTime("15-May-2023");
+            oVM.ActiveTo = Convert.ToDateTime("25-Dec-2024");
+            oVM.ShipCity = "TestCity";
+            oVM.ShipName = "TestShipName";
+            oVM.ProductID = 7;
+            lstEmployee.Add(oVM);
+
+            oVM = new UserViewModel();
+            oVM.UserID = 1001;
+            oVM.RoleID = "RID";
+            oVM.RoleName = "RoleNAme";
+            oVM.ActiveFrom = Convert.ToDateTime("17-May-2023");
+            oVM.ActiveTo = Convert.ToDateTime("27-Dec-2024");
+            oVM.ShipCity = "testCityO";
+            oVM.ShipName = "testShipNAmeO";
+            oVM.ProductID = 9;
+            lstEmployee.Add(oVM);
+
+
+            // ToDataSourceResult applies the grid's paging, sorting, filtering and grouping to the
+            // two rows in memory.
+            return Json(lstEmployee.ToDataSourceResult(request));
+        }
+
+
+        public ActionResult UserRead([DataSourceRequest] DataSourceRequest request)
+        {
+
+            var lstEmployee = new List<UserViewModel>();
+            var oVM = new UserViewModel();
+
+            oVM.UserID = 1000;
+            oVM.RoleID = "RID";
+            oVM.RoleName = "RoleNAme";
+            oVM.ActiveFrom = Convert.ToDateTime("15-May-2023");
+            oVM.ActiveTo = Convert.ToDateTime("25-Dec-2024");
+            oVM.ShipCity = "TestCity";
+            oVM.ShipName = "TestShipName";
+            oVM.ProductID = 7;
+            lstEmployee.Add(oVM);
+
+            oVM = new UserViewModel();
+            oVM.UserID = 1001;
+            oVM.RoleID = "RID";
+            oVM.RoleName = "RoleNAme";
+            oVM.ActiveFrom = Convert.ToDateTime("17-May-2023");
+            oVM.ActiveTo = Convert.ToDateTime("27-Dec-2024");
+            oVM.ShipCity = "testCityO";
+            oVM.ShipName = "testShipNAmeO";
+            oVM.ProductID = 9;
+            lstEmployee.Add(oVM);
+
+
+            // Same two sample rows as Products; each call builds a fresh list, so edits never
+            // persist between reads.
+            return Json(lstEmployee.ToDataSourceResult(request));
+        }
+
+
+        /// <summary>
+        /// Value strings are matched as field names by the drop-down consumer; several name no
+        /// property of UserViewModel.
+        /// </summary>
+        public JsonResult GetDropDownData()
+        {
+            var lstJSON = new List<object>();
+
+            lstJSON.Add(new { Text = "Order ID", Value = "OrderID" });
+            lstJSON.Add(new { Text = "Ship City", Value = "ShipCity" });
+            lstJSON.Add(new { Text = "Ship Name", Value = "ShipName" });
+            lstJSON.Add(new { Text = "Product", Value = "ProductID" });
+            lstJSON.Add(new { Text = "Quantity", Value = "Quantity" });
+            lstJSON.Add(new { Text = "Order Date", Value = "OrderDate" });
+
+            return Json(lstJSON);
+        }
+
+
+        /// <summary>
+        /// Only POST binds here, so grid update transport must use POST.
+        /// </summary>
+        [AcceptVerbs("Post")]
+        public ActionResult UserUpdate([DataSourceRequest] DataSourceRequest request, UserViewModel user)
+        {
+            if (ModelState.IsValid)
+            {
+
+            }
+
+            // Passing ModelState lets the grid show per-field validation errors; the posted row is
+            // echoed back either way.
+            return Json(new[] { user }.ToDataSourceResult(request, ModelState));
+        }
+
+    }
+}
