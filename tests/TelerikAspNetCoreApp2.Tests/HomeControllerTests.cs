@@ -53,4 +53,12 @@ public class HomeControllerTests(WebApplicationFactory<Program> factory) : IClas
         Assert.Equal("The ActiveFrom field is required.", result.GetProperty("Errors").GetProperty("ActiveFrom").GetProperty("errors")[0].GetString());
         Assert.Equal(405, (int)(await client.GetAsync("/Home/UserUpdate")).StatusCode);
     }
+
+    [Fact]
+    public async Task UserUpdateSavesOnlyValidEdits()
+    {
+        await Post("/Home/UserUpdate", "UserID=1001&ShipCity=testCityO&ActiveFrom=2025-01-02");
+        await Post("/Home/UserUpdate", "UserID=1001&ActiveTo=2026-01-01");
+        Assert.Equal("2023-05-15T00:00:00,2025-01-02T00:00:00", Rows(await Post("/Home/UserRead"), "ActiveFrom"));
+    }
 }

@@ -3,6 +3,7 @@ using Kendo.Mvc.UI;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Filters;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using TelerikAspNetCoreApp2.Models;
 
@@ -10,6 +11,7 @@ namespace TelerikAspNetCoreApp2.Controllers
 {
     public class HomeController : Controller
     {
+        private static readonly ConcurrentDictionary<int, UserViewModel> savedUsers = new ConcurrentDictionary<int, UserViewModel>();
 
         public override void OnActionExecuting(ActionExecutingContext context)
         {
@@ -84,8 +86,9 @@ namespace TelerikAspNetCoreApp2.Controllers
             lstEmployee.Add(oVM);
 
 
-            // Same two sample rows as Products; each call builds a fresh list, so edits never
-            // persist between reads.
+            // Same two sample rows as Products; a user saved by UserUpdate takes the place of its
+            // sample row.
+            lstEmployee = lstEmployee.Select(u => savedUsers.TryGetValue(u.UserID, out var saved) ? saved : u).ToList();
             return Json(lstEmployee.ToDataSourceResult(request));
         }
 
@@ -117,7 +120,7 @@ namespace TelerikAspNetCoreApp2.Controllers
         {
             if (ModelState.IsValid)
             {
-
+                savedUsers[user.UserID] = user;
             }
 
             // Passing ModelState lets the grid show per-field validation errors; the posted row is
