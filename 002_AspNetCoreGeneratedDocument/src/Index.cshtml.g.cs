@@ -96,7 +96,7 @@ namespace AspNetCoreGeneratedDocument
           .Ajax()
           .Model(model =>
           {
-              model.Id(p => p.RoleID);   
+              model.Id(p => p.UserID);   
               model.Field("ActiveFrom", typeof(DateTime));
               model.Field("ActiveTo", typeof(DateTime));
           })

@@ -3,7 +3,6 @@
 using System.Linq.Expressions;
 using System.Text.Encodings.Web;
 using System.Text.Json;
-using Kendo.Mvc.UI;
 using Microsoft.AspNetCore.Html;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Rendering;
@@ -24,7 +23,7 @@ public class GridBuilder<T>(IHtmlHelper html) : OptionsBuilder<GridBuilder<T>>, 
 {
     string name;
     object htmlAttributes;
-    readonly Dictionary<string, object> scripts = new(); // options written as script, not as JSON strings
+    readonly Dictionary<string, object> scripts = new(); // written as script, not as JSON
     public GridBuilder<T> Name(string value) { name = value; return this; }
     public GridBuilder<T> HtmlAttributes(object value) { htmlAttributes = value; return this; }
     public GridBuilder<T> Pageable() => Set("pageable", true);
@@ -120,7 +119,7 @@ public class DataSourceBuilder<T> : OptionsBuilder<DataSourceBuilder<T>>
     static object ClientField(Type type)
     {
         type = Nullable.GetUnderlyingType(type) ?? type;
-        return new { type = type == typeof(string) ? "string" : type == typeof(DateTime) ? "date" : type == typeof(bool) ? "boolean" : "number" };
+        return new { type = type == typeof(string) ? "string" : type == typeof(DateTime) ? "date" : "number" };
     }
 }
 

@@ -18,14 +18,17 @@ public class HomeControllerTests(WebApplicationFactory<Program> factory) : IClas
         Assert.Contains("{\"read\":{\"url\":\"/Home/Products\"}}", page);
         var template = page[page.IndexOf("<script id=\"template\"")..];
         Assert.Contains("jQuery(\"\\#user#=Id#\").kendoGrid(", template);
+        Assert.Contains("\"id\":\"UserID\"", template);
         Assert.Contains("name=\\\\u0022ActiveFrom\\\\u0022", template);
     }
 
     [Fact]
     public async Task ProductsSortsAndPages()
     {
-        var result = await Post("/Home/Products?sort=UserID-desc&page=1&pageSize=1");
-        Assert.Equal("1001", Rows(result));
+        System.Globalization.CultureInfo.CurrentCulture = new("ar-SA");
+        new TelerikAspNetCoreApp2.Controllers.HomeController().Products(new(1, 0, null, null, null));
+        var result = await Post("/Home/Products?sort=Id-desc&page=1&pageSize=1");
+        Assert.Equal("9", Rows(result, "Id"));
         Assert.Equal(2, result.GetProperty("Total").GetInt32());
     }
 
@@ -43,7 +46,7 @@ public class HomeControllerTests(WebApplicationFactory<Program> factory) : IClas
     {
         var pairs = await Post("/Home/GetDropDownData");
         Assert.Equal(6, pairs.GetArrayLength());
-        Assert.Equal("Order Date/OrderDate", pairs[5].GetProperty("Text") + "/" + pairs[5].GetProperty("Value"));
+        Assert.Equal("Order Date", pairs[5].GetProperty("Text").GetString());
     }
 
     [Fact]

@@ -5,6 +5,7 @@ using Microsoft.AspNetCore.Mvc.Filters;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Globalization;
 using TelerikAspNetCoreApp2.Models;
 
 namespace TelerikAspNetCoreApp2.Controllers
@@ -31,10 +32,8 @@ namespace TelerikAspNetCoreApp2.Controllers
             oVM.UserID = 1000;
             oVM.RoleID = "RID";
             oVM.RoleName = "RoleNAme";
-            // Convert.ToDateTime parses with the current culture, so these month-name strings
-            // depend on the server's culture settings.
-            oVM.ActiveFrom = Convert.ToDateTime("15-May-2023");
-            oVM.ActiveTo = Convert.ToDateTime("25-Dec-2024");
+            oVM.ActiveFrom = Convert.ToDateTime("15-May-2023", CultureInfo.InvariantCulture);
+            oVM.ActiveTo = Convert.ToDateTime("25-Dec-2024", CultureInfo.InvariantCulture);
             oVM.ShipCity = "TestCity";
             oVM.ShipName = "TestShipName";
             oVM.ProductID = 7;
@@ -44,8 +43,8 @@ namespace TelerikAspNetCoreApp2.Controllers
             oVM.UserID = 1001;
             oVM.RoleID = "RID";
             oVM.RoleName = "RoleNAme";
-            oVM.ActiveFrom = Convert.ToDateTime("17-May-2023");
-            oVM.ActiveTo = Convert.ToDateTime("27-Dec-2024");
+            oVM.ActiveFrom = Convert.ToDateTime("17-May-2023", CultureInfo.InvariantCulture);
+            oVM.ActiveTo = Convert.ToDateTime("27-Dec-2024", CultureInfo.InvariantCulture);
             oVM.ShipCity = "testCityO";
             oVM.ShipName = "testShipNAmeO";
             oVM.ProductID = 9;
@@ -54,7 +53,7 @@ namespace TelerikAspNetCoreApp2.Controllers
 
             // ToDataSourceResult applies the grid's paging, sorting, filtering and grouping to the
             // two rows in memory.
-            return Json(lstEmployee.ToDataSourceResult(request));
+            return Json(lstEmployee.Select(u => new ProductViewModel { Id = u.ProductID }).ToDataSourceResult(request));
         }
 
 
@@ -67,8 +66,8 @@ namespace TelerikAspNetCoreApp2.Controllers
             oVM.UserID = 1000;
             oVM.RoleID = "RID";
             oVM.RoleName = "RoleNAme";
-            oVM.ActiveFrom = Convert.ToDateTime("15-May-2023");
-            oVM.ActiveTo = Convert.ToDateTime("25-Dec-2024");
+            oVM.ActiveFrom = Convert.ToDateTime("15-May-2023", CultureInfo.InvariantCulture);
+            oVM.ActiveTo = Convert.ToDateTime("25-Dec-2024", CultureInfo.InvariantCulture);
             oVM.ShipCity = "TestCity";
             oVM.ShipName = "TestShipName";
             oVM.ProductID = 7;
@@ -78,8 +77,8 @@ namespace TelerikAspNetCoreApp2.Controllers
             oVM.UserID = 1001;
             oVM.RoleID = "RID";
             oVM.RoleName = "RoleNAme";
-            oVM.ActiveFrom = Convert.ToDateTime("17-May-2023");
-            oVM.ActiveTo = Convert.ToDateTime("27-Dec-2024");
+            oVM.ActiveFrom = Convert.ToDateTime("17-May-2023", CultureInfo.InvariantCulture);
+            oVM.ActiveTo = Convert.ToDateTime("27-Dec-2024", CultureInfo.InvariantCulture);
             oVM.ShipCity = "testCityO";
             oVM.ShipName = "testShipNAmeO";
             oVM.ProductID = 9;
