@@ -26,7 +26,7 @@ namespace TelerikAspNetCoreApp2.Controllers
         public ActionResult Products([DataSourceRequest] DataSourceRequest request)
         {
 
-            var lstEmployee = new List<UserViewModel>();
+            var lstUsers = new List<UserViewModel>();
             var oVM = new UserViewModel();
 
             oVM.UserID = 1000;
@@ -37,7 +37,7 @@ namespace TelerikAspNetCoreApp2.Controllers
             oVM.ShipCity = "TestCity";
             oVM.ShipName = "TestShipName";
             oVM.ProductID = 7;
-            lstEmployee.Add(oVM);
+            lstUsers.Add(oVM);
 
             oVM = new UserViewModel();
             oVM.UserID = 1001;
@@ -48,19 +48,19 @@ namespace TelerikAspNetCoreApp2.Controllers
             oVM.ShipCity = "testCityO";
             oVM.ShipName = "testShipNAmeO";
             oVM.ProductID = 9;
-            lstEmployee.Add(oVM);
+            lstUsers.Add(oVM);
 
 
             // ToDataSourceResult applies the grid's paging, sorting, filtering and grouping to the
             // two rows in memory.
-            return Json(lstEmployee.Select(u => new ProductViewModel { Id = u.ProductID }).ToDataSourceResult(request));
+            return Json(lstUsers.Select(u => new ProductViewModel { Id = u.ProductID }).ToDataSourceResult(request));
         }
 
 
         public ActionResult UserRead([DataSourceRequest] DataSourceRequest request)
         {
 
-            var lstEmployee = new List<UserViewModel>();
+            var lstUsers = new List<UserViewModel>();
             var oVM = new UserViewModel();
 
             oVM.UserID = 1000;
@@ -71,7 +71,7 @@ namespace TelerikAspNetCoreApp2.Controllers
             oVM.ShipCity = "TestCity";
             oVM.ShipName = "TestShipName";
             oVM.ProductID = 7;
-            lstEmployee.Add(oVM);
+            lstUsers.Add(oVM);
 
             oVM = new UserViewModel();
             oVM.UserID = 1001;
@@ -82,13 +82,13 @@ namespace TelerikAspNetCoreApp2.Controllers
             oVM.ShipCity = "testCityO";
             oVM.ShipName = "testShipNAmeO";
             oVM.ProductID = 9;
-            lstEmployee.Add(oVM);
+            lstUsers.Add(oVM);
 
 
             // Same two sample rows as Products; a user saved by UserUpdate takes the place of its
             // sample row.
-            lstEmployee = lstEmployee.Select(u => savedUsers.TryGetValue(u.UserID, out var saved) ? saved : u).ToList();
-            return Json(lstEmployee.ToDataSourceResult(request));
+            lstUsers = lstUsers.Select(u => savedUsers.TryGetValue(u.UserID, out var saved) ? saved : u).ToList();
+            return Json(lstUsers.ToDataSourceResult(request));
         }
 
 

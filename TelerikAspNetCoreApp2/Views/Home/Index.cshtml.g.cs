@@ -101,7 +101,7 @@ namespace AspNetCoreGeneratedDocument
               model.Field("ActiveTo", typeof(DateTime));
           })
           .Read(read => read.Action("UserRead", "Home"))
-          .Update(read => read.Action("UserUpdate", "Home"))
+          .Update(update => update.Action("UserUpdate", "Home"))
       )
       .Editable(editable => editable.Mode(GridEditMode.PopUp).TemplateName("UserSiteInput"))
       .ToClientTemplate()));
